@@ -1,0 +1,29 @@
+using System.CodeDom.Compiler;
+using System.Data.Entity.Migrations;
+using System.Data.Entity.Migrations.Infrastructure;
+using System.Resources;
+
+namespace LANRENEX.Migrations
+{
+  [GeneratedCode("EntityFramework.Migrations", "6.1.3-40302")]
+  public sealed partial class UserExtraFields2 : IMigrationMetadata
+  {
+
+    string IMigrationMetadata.Id
+    {
+      get { return "201702111908283_User-ExtraFields2"; }
+    }
+
+    string IMigrationMetadata.Source
+    {
+      get { return null; }
+    }
+
+    string IMigrationMetadata.Target
+    {
+      get { return Resources.GetString("Target"); }
+    }
+
+    private readonly ResourceManager Resources = new ResourceManager(typeof (UserExtraFields2));
+  }
+}

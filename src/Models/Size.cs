@@ -1,0 +1,8 @@
+namespace LANRENEX.Models {
+	public enum Size {
+		S,
+		M,
+		L,
+		XL
+	}
+}

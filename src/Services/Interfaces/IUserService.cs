@@ -1,0 +1,14 @@
+using LANRENEX.Models;
+using System.Collections.Generic;
+
+namespace LANRENEX.Services.Interfaces
+{
+    public interface IUserService
+    {
+        IList<ApplicationUser> GetAll();
+        ApplicationUser GetById(string id);
+        ApplicationUser GetByEmail(string email);
+
+        bool Delete(string id);
+    }
+}
