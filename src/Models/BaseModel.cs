@@ -1,0 +1,6 @@
+namespace LANRENEX.Models
+{
+    public abstract class BaseModel
+    {
+    }
+}
