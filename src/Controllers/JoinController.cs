@@ -91,7 +91,7 @@ namespace LANRENEX.Controllers
             client.Headers[HttpRequestHeader.ContentType] = "application/x-www-form-urlencoded";
 
             var captchaResponse = client.UploadString(
-                      "https://www.google.com/recaptcha/api/siteverify",
+                      System.Configuration.ConfigurationManager.AppSettings["RecaptchaVerifyUrl"],
                       "secret=YOUR_RECAPTCHA_SECRET&response=" + Request.Form["g-recaptcha-response"] + "&remoteip=" + Request.ServerVariables["HTTP_X_FORWARDED_FOR"]);
 
             var captchaResult = JsonConvert.DeserializeObject<LANRENEX.Helpers.CaptchaResponse>(captchaResponse);
