@@ -9,6 +9,7 @@ namespace LANRENEX.Services.Interfaces
         ApplicationUser GetById(string id);
         ApplicationUser GetByEmail(string email);
 
+        bool Update(ApplicationUser user);
         bool Delete(string id);
     }
 }

@@ -57,6 +57,14 @@ namespace LANRENEX.Areas.Admin.Controllers
                 return View(model);
             }
 
+            user.FirstName = model.FirstName;
+            user.LastName = model.LastName;
+            user.Email = model.Email;
+            user.PhoneNumber = model.PhoneNumber;
+            user.ChildName = model.ChildName;
+            user.Province = model.Province;
+            this._service.Update(user);
+
             return View(model);
         }
 
