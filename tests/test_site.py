@@ -72,8 +72,10 @@ check("J8 list", login(admin, "admin@portal.example", password="CHANGE_ME_PASSWO
 page(admin, "/Admin/UserAdmin/Edit/" + ann_id, Id=ann_id, LastName="Smith", Province="Quebec")
 check("J9 edit", "<td>Smith</td><td></td><td></td><td>Quebec</td>" in page(admin, "/Admin"))
 check("J9 unknown", page(admin, "/Admin/UserAdmin/Edit/x") == "302 to /Admin" and "No user with" in page(admin, "/Admin/UserAdmin/Edit/x", Id="x"))
-page(admin, "/Admin/UserAdmin/Delete/" + bob_id)
-page(admin, "/Admin/UserAdmin/Delete/" + admin_id)
+token = re.search('Token" type="hidden" value="(.+?)"', page(admin, "/Admin"))[1]
+check("J10 not by GET", page(admin, "/Admin/UserAdmin/Delete/" + bob_id)[:3] == "404" and "bob@" in page(admin, "/Admin"))
+page(admin, "/Admin/UserAdmin/Delete/" + bob_id, __RequestVerificationToken=token)
+page(admin, "/Admin/UserAdmin/Delete/" + admin_id, __RequestVerificationToken=token)
 check("J10 delete", re.search("admin@(?!.*bob@)", page(admin, "/Admin"), re.S) and login(bob, "bob@mail.example") == "400")
 
 os.system("./run.sh stop; ./run.sh start > /dev/null")

@@ -68,7 +68,7 @@ namespace LANRENEX.Areas.Admin.Controllers
             return View(model);
         }
 
-        [HttpGet]
+        [HttpPost, ValidateAntiForgeryToken]
         public ActionResult Delete(string id)
         {
             var user = this._service.GetById(id);
