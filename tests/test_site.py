@@ -64,6 +64,7 @@ check("J5 log in", login(bob, "bob@mail.example") == "" and " registered" in pag
 check("J7 unknown", "Password reset" in page(ann, "/Join/ForgotPassword", Email="no@mail.example") and len(mails()) == 2)
 check("J7 empty", "The Email field is required." in page(ann, "/Join/ForgotPassword", Email=""))
 page(ann, "/Join/ForgotPassword", Email="bob@mail.example")
+check("J7 only through the mailed link", login(ann, "bob@mail.example", 1) == "" and page(ann, re.search(r"\d(/Join/\S+)", mails()[-1])[1]))
 check("J7 reset", "Your password reset" in mails()[-1] and login(ann, "bob@mail.example") + login(ann, "bob@mail.example", 1) == "400")
 
 check("J8 not admin", page(bob, "/Admin") == page(browser(), "/Admin") == "302 to /Join?ReturnUrl=%2fAdmin")

@@ -193,20 +193,11 @@ namespace LANRENEX.Controllers
 
                 if (!String.IsNullOrWhiteSpace(token))
                 {
-                    var password = GeneratePassword();
+                    var body = "Reset your password: {{link}}" + "\r\n" + "Best regards," + "\r\n" + "LANRENEX";
+                    var tokens = new Dictionary<string,string>();
+                    tokens.Add("link", Url.Action("PasswordReset", "Join", new { userId = user.Id, token }, Request.Url.Scheme));
 
-                    var reset = await UserManager.ResetPasswordAsync(user.Id, token, password);
-
-                    if (reset.Succeeded)
-                    {
-
-                        // build email here
-                        var body = "You password has been reset to {{password}}." + "\r\n" + "Best regards," + "\r\n" + "LANRENEX";
-                        var tokens = new Dictionary<string,string>();
-                        tokens.Add("password", password);
-
-                        this._email.Send(user.Email, "Your password reset - Kid Food nation.", body, tokens);
-                    }
+                    this._email.Send(user.Email, "Your password reset - Kid Food nation.", body, tokens);
                 }
             }
 
@@ -214,8 +205,26 @@ namespace LANRENEX.Controllers
         }
 
         // GET: Join/PasswordReset
-        public ActionResult PasswordReset()
+        public async Task<ActionResult> PasswordReset(string userId, string token)
         {
+            if (token != null)
+            {
+                var password = GeneratePassword();
+
+                var reset = await UserManager.ResetPasswordAsync(userId, token, password);
+
+                if (reset.Succeeded)
+                {
+
+                    // build email here
+                    var body = "You password has been reset to {{password}}." + "\r\n" + "Best regards," + "\r\n" + "LANRENEX";
+                    var tokens = new Dictionary<string,string>();
+                    tokens.Add("password", password);
+
+                    this._email.Send(this._users.GetById(userId).Email, "Your password reset - Kid Food nation.", body, tokens);
+                }
+            }
+
             return View();
         }
 
