@@ -41,8 +41,8 @@ def check_database():
                                                 "select count(*) from AspNetUsers where UserName like 'admin@%'") == [(3,), (1,)])
 
 
-check("J1 page name", "<!-- /promos/kidfoodnation// -->" in page(ann, "/"))
-check("J1 numeric segment dropped, no live call", "<!-- /promos/kidfoodnation//Home/About/ -->" in page(ann, "/Home/About/42/") and
+check("J1 page name", "<!-- /promos/kidfoodnation/ -->" in page(ann, "/"))
+check("J1 numeric segment dropped, no live call", "<!-- /promos/kidfoodnation/Home/About/ -->" in page(ann, "/Home/About/42/") and
       "s.t()" not in page(ann, "/"))
 check("J2 Bgcc without analytics", "promos" not in page(ann, "/Bgcc"))
 check_database()

@@ -29,7 +29,7 @@ namespace LANRENEX.Controllers
                 dynamic analytics = ViewBag.Analytics;
                 // Pages without their own analytics name fall back to the request path.
                 if (string.IsNullOrEmpty(analytics))
-                    analytics = Request.Path;
+                    analytics = Request.Path.Substring(1);
                 analytics = basePath + analytics;
                 // Drops numeric segments so ids share one page name: "/a/42/b" becomes "/a/b".
                 analytics = Regex.Replace(analytics, "/[0-9]+/", "/");

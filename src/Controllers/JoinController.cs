@@ -93,6 +93,7 @@ namespace LANRENEX.Controllers
             var captchaResponse = client.UploadString(
                       System.Configuration.ConfigurationManager.AppSettings["RecaptchaVerifyUrl"],
                       "secret=YOUR_RECAPTCHA_SECRET&response=" + Request.Form["g-recaptcha-response"] + "&remoteip=" + Request.ServerVariables["HTTP_X_FORWARDED_FOR"]);
+            client.Dispose();
 
             var captchaResult = JsonConvert.DeserializeObject<LANRENEX.Helpers.CaptchaResponse>(captchaResponse);
 
