@@ -21,7 +21,6 @@ namespace LANRENEX.Migrations
             //-- Create Default Admin User
             string adminUser = "admin@portal.example";
 
-            var passwordHasher = new PasswordHasher();
             context.SaveChanges();
 
             // Seed runs on every update, so this check keeps reruns from adding a second admin.

@@ -79,7 +79,7 @@ namespace LANRENEX.Areas.Admin.Controllers
                 return RedirectToAction("Index");
             }
 
-            var result = this._service.Delete(id);
+            this._service.Delete(id);
 
             return RedirectToAction("Index");
 
