@@ -37,47 +37,47 @@ def check(job, ok):
 
 
 def check_database():
-    check("J3 three migrations, one admin", sql("select count(*) from __MigrationHistory union all "
+    check("three migrations, one admin", sql("select count(*) from __MigrationHistory union all "
                                                 "select count(*) from AspNetUsers where UserName like 'admin@%'") == [(3,), (1,)])
 
 
-check("J1 page name", "<!-- /promos/kidfoodnation/ -->" in page(ann, "/"))
-check("J1 numeric segment dropped, no live call", "<!-- /promos/kidfoodnation/Home/About/ -->" in page(ann, "/Home/About/42/") and
+check("page name", "<!-- /promos/kidfoodnation/ -->" in page(ann, "/"))
+check("numeric segment dropped, no live call", "<!-- /promos/kidfoodnation/Home/About/ -->" in page(ann, "/Home/About/42/") and
       "s.t()" not in page(ann, "/"))
-check("J2 Bgcc without analytics", "promos" not in page(ann, "/Bgcc"))
+check("Bgcc without analytics", "promos" not in page(ann, "/Bgcc"))
 check_database()
 
-check("J4 register", "Thank you" in register(ann, "ann@mail.example") + register(bob, "bob@mail.example"))
+check("register", "Thank you" in register(ann, "ann@mail.example") + register(bob, "bob@mail.example"))
 first, second = mails()
-check("J4 mails", "Thank you for registering" in first and first[-40:] != second[-40:] and " registered" in page(ann, "/"))
-check("J4 user", sql("select Email, PhoneNumber, ChildName, Province, IsRulesAgree from AspNetUsers where UserName like 'ann@%'")
+check("register mails", "Thank you for registering" in first and first[-40:] != second[-40:] and " registered" in page(ann, "/"))
+check("registered user", sql("select Email, PhoneNumber, ChildName, Province, IsRulesAgree from AspNetUsers where UserName like 'ann@%'")
       == [("ann@mail.example", "555", "Bo", "Ontario", 1)])
-check("J4 no captcha", "not a robot" in register(ann, "cy@mail.example", **{"g-recaptcha-response": ""}))
-check("J4 rules", "agree to the rules" in register(ann, "cy@mail.example", ConfirmRules="false"))
-check("J4 taken", "Name ann@mail.example is already taken." in register(ann, "ann@mail.example")
+check("no captcha", "not a robot" in register(ann, "cy@mail.example", **{"g-recaptcha-response": ""}))
+check("rules unticked", "agree to the rules" in register(ann, "cy@mail.example", ConfirmRules="false"))
+check("e-mail taken", "Name ann@mail.example is already taken." in register(ann, "ann@mail.example")
       and len(mails()) == 2 and sql("select count(*) from AspNetUsers") == [(3,)])
 
-check("J6 log out", page(bob, "/Join/LogOut") == "302 to /" and page(bob, "/Join/LogOut").startswith("302 to /Join?"))
-check("J5 bad login", login(bob, "bob@mail.example", password="wrong") == login(bob, "bob@mail.example", password=" ") == "400")
-check("J5 log in", login(bob, "bob@mail.example") == "" and " registered" in page(bob, "/"))
+check("log out", page(bob, "/Join/LogOut") == "302 to /" and page(bob, "/Join/LogOut").startswith("302 to /Join?"))
+check("bad login", login(bob, "bob@mail.example", password="wrong") == login(bob, "bob@mail.example", password=" ") == "400")
+check("log in", login(bob, "bob@mail.example") == "" and " registered" in page(bob, "/"))
 
-check("J7 unknown", "Password reset" in page(ann, "/Join/ForgotPassword", Email="no@mail.example") and len(mails()) == 2)
-check("J7 empty", "The Email field is required." in page(ann, "/Join/ForgotPassword", Email=""))
+check("reset unknown e-mail", "Password reset" in page(ann, "/Join/ForgotPassword", Email="no@mail.example") and len(mails()) == 2)
+check("reset empty e-mail", "The Email field is required." in page(ann, "/Join/ForgotPassword", Email=""))
 page(ann, "/Join/ForgotPassword", Email="bob@mail.example")
-check("J7 only through the mailed link", login(ann, "bob@mail.example", 1) == "" and page(ann, re.search(r"\d(/Join/\S+)", mails()[-1])[1]))
-check("J7 reset", "Your password reset" in mails()[-1] and login(ann, "bob@mail.example") + login(ann, "bob@mail.example", 1) == "400")
+check("reset only through the mailed link", login(ann, "bob@mail.example", 1) == "" and page(ann, re.search(r"\d(/Join/\S+)", mails()[-1])[1]))
+check("reset", "Your password reset" in mails()[-1] and login(ann, "bob@mail.example") + login(ann, "bob@mail.example", 1) == "400")
 
-check("J8 not admin", page(bob, "/Admin") == page(browser(), "/Admin") == "302 to /Join?ReturnUrl=%2fAdmin")
-check("J8 list", login(admin, "admin@portal.example", password="CHANGE_ME_PASSWORD") == "" and "ann@" in page(admin, "/Admin"))
+check("admin only", page(bob, "/Admin") == page(browser(), "/Admin") == "302 to /Join?ReturnUrl=%2fAdmin")
+check("admin list", login(admin, "admin@portal.example", password="CHANGE_ME_PASSWORD") == "" and "ann@" in page(admin, "/Admin"))
 (admin_id,), (ann_id,), (bob_id,) = sql("select Id from AspNetUsers order by UserName")
 page(admin, "/Admin/UserAdmin/Edit/" + ann_id, Id=ann_id, LastName="Smith", Province="Quebec")
-check("J9 edit", "<td>Smith</td><td></td><td></td><td>Quebec</td>" in page(admin, "/Admin"))
-check("J9 unknown", page(admin, "/Admin/UserAdmin/Edit/x") == "302 to /Admin" and "No user with" in page(admin, "/Admin/UserAdmin/Edit/x", Id="x"))
+check("edit", "<td>Smith</td><td></td><td></td><td>Quebec</td>" in page(admin, "/Admin"))
+check("edit unknown", page(admin, "/Admin/UserAdmin/Edit/x") == "302 to /Admin" and "No user with" in page(admin, "/Admin/UserAdmin/Edit/x", Id="x"))
 token = re.search('Token" type="hidden" value="(.+?)"', page(admin, "/Admin"))[1]
-check("J10 not by GET", page(admin, "/Admin/UserAdmin/Delete/" + bob_id)[:3] == "404" and "bob@" in page(admin, "/Admin"))
+check("delete not by GET", page(admin, "/Admin/UserAdmin/Delete/" + bob_id)[:3] == "404" and "bob@" in page(admin, "/Admin"))
 page(admin, "/Admin/UserAdmin/Delete/" + bob_id, __RequestVerificationToken=token)
 page(admin, "/Admin/UserAdmin/Delete/" + admin_id, __RequestVerificationToken=token)
-check("J10 delete", re.search("admin@(?!.*bob@)", page(admin, "/Admin"), re.S) and login(bob, "bob@mail.example") == "400")
+check("delete", re.search("admin@(?!.*bob@)", page(admin, "/Admin"), re.S) and login(bob, "bob@mail.example") == "400")
 
 os.system("./run.sh stop; ./run.sh start > /dev/null")
 check_database()
