@@ -38,7 +38,7 @@ def check(job, ok):
 
 def check_database():
     check("three migrations, one admin", sql("select count(*) from __MigrationHistory union all "
-                                                "select count(*) from AspNetUsers where UserName like 'admin@%'") == [(3,), (1,)])
+                                             "select count(*) from AspNetUsers where UserName like 'admin@%'") == [(3,), (1,)])
 
 
 check("page name", "<!-- /promos/kidfoodnation/ -->" in page(ann, "/"))
